@@ -1,0 +1,55 @@
+using Archangel.Managers;
+using System;
+using System.Xml.Serialization;
+namespace Archangel.BooleanEquation
+{
+	/// <summary>
+	/// XmlInclude lets the serializer read and write the four subclasses wherever an EquationItem
+	/// field appears.
+	/// </summary>
+	[Serializable]
+	[XmlInclude(typeof(InventoryItemOperand))]
+	[XmlInclude(typeof(FlagOperand))]
+	[XmlInclude(typeof(OrOperator))]
+	[XmlInclude(typeof(AndOperator))]
+	public class EquationItem
+	{
+		[XmlAttribute("Invert")]
+		public bool Invert;
+		[XmlElement("Item")]
+		public EquationItem Item;
+		/// <summary>
+		/// A node with no Item counts as true, so an empty StatusEquation passes unless Invert is
+		/// set.
+		/// </summary>
+		public virtual bool GetResults(StateManager States)
+		{
+			bool flag = true;
+			if (this.Item != null)
+			{
+				flag = this.Item.GetResults(States);
+			}
+			if (this.Invert)
+			{
+				return !flag;
+			}
+			return flag;
+		}
+		public virtual EquationTypes GetEquationType()
+		{
+			return EquationTypes.item;
+		}
+		/// <summary>
+		/// Only Item is copied; Invert is not carried over to the new node.
+		/// </summary>
+		public virtual EquationItem CopyEquation()
+		{
+			EquationItem equationItem = new EquationItem();
+			if (this.Item != null)
+			{
+				equationItem.Item = this.Item.CopyEquation();
+			}
+			return equationItem;
+		}
+	}
+}
