@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Archangel.Data;
-using Archangel.Infrastructure;
 using Archangel.Managers;
 
 /// <summary>

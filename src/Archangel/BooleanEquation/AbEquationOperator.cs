@@ -8,7 +8,6 @@ namespace Archangel.BooleanEquation
 	[Serializable]
 	public abstract class AbEquationOperator : EquationItem
 	{
-		private EquationItem Item;
 		[System.Xml.Serialization.XmlArrayItemAttribute("Operand")]
 		public List<EquationItem> Operands = new List<EquationItem>();
 	}

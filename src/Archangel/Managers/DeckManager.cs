@@ -93,7 +93,7 @@ namespace Archangel.Managers
 				// With StatusEquation selection the first view whose equation is true wins;
 				// another true one is only logged. Views with no equation are never picked this
 				// way.
-				if(PlaceToLoad.PlaceViewSelection == PlaceConfigOptions.StatusEquation) {
+				if(PlaceToLoad.PlaceViewSelection == PlaceViewSelectionType.StatusEquation) {
 					foreach (ViewStateInfo VS in PlaceToLoad.Views) {
 						if(VS.StatusEquation != null) {
 							if(VS.StatusEquation.GetResults(GameManager.Instance.StateMng)) {

@@ -12,10 +12,10 @@ namespace Archangel.Serialization
     [Serializable]
     public class DeckConfiguration
     {
-        [System.Xml.Serialization.XmlAttributeAttribute("Description", Type = typeof(string))]
+        [System.Xml.Serialization.XmlAttributeAttribute("Description")]
         public string Description;
         
-        [System.Xml.Serialization.XmlAttributeAttribute("HomePlace", Type = typeof(string))]
+        [System.Xml.Serialization.XmlAttributeAttribute("HomePlace")]
         public string HomePlace;
 
         [System.Xml.Serialization.XmlArrayItem("Video")]
