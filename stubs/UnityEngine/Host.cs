@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal static string typed;
 
 		public static int FrameCount { get; private set; }
-		public static bool QuitRequested { get; internal set; }
+		public static bool QuitRequested { get; set; }
 		/// <summary>What the last frame's OnGUI drew: window titles, labels, fields and buttons.</summary>
 		public static List<string> Gui { get; private set; } = new List<string>();
 		public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
