@@ -62,13 +62,13 @@ public static class Player
 			case "release":
 				GameObject target = Find(arg);
 				if (target == null) Console.WriteLine("[Player] nothing clickable is named " + arg);
-				else
+				Host.Frame(() =>
 				{
+					if (target == null) return;
 					if (parts[0] != "release") target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 					if (parts[0] != "press") target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 					if (parts[0] == "click") target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-				}
-				Host.Frame();
+				});
 				break;
 			case "key":
 				Host.PressKey(Enum.Parse<KeyCode>(arg, true));
@@ -80,6 +80,7 @@ public static class Player
 				break;
 			case "gui":
 				Host.ClickGui(arg);
+				Host.Frame();
 				Host.Frame();
 				break;
 			default:
@@ -133,6 +134,6 @@ public static class Player
 			for (Transform t = go.transform.parent; t != null; t = t.parent) depth++;
 			Console.WriteLine("{0}{1}{2}{3}", new string(' ', 2 * depth + 2), Clickable(go) ? "[" + ++n + "] " : "", go.name, shows.Count > 0 ? ": " + string.Join(", ", shows) : "");
 		}
-		foreach (string drawn in Host.Gui) Console.WriteLine("  GUI " + drawn);
+		foreach (string drawn in Host.Gui) Console.WriteLine("  GUI " + drawn.Replace("\n", " "));
 	}
 }

@@ -14,7 +14,11 @@ public static class Scenes
 	static GameObject Make(string name, GameObject parent = null, bool clickable = false)
 	{
 		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
+		if (parent != null)
+		{
+			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+		}
 		if (clickable) go.AddComponent<BoxCollider>();
 		return go;
 	}

@@ -51,13 +51,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame: Start, Update, the engine's own updates, the coroutines that are due, OnGUI,
-		/// then the frame's Destroy calls and a level load asked for in it.
+		/// One frame: Start, the host's input, Update, the engine's own updates, the coroutines that
+		/// are due, OnGUI, then the frame's Destroy calls and a level load asked for in it.
 		/// </summary>
-		public static void Frame()
+		public static void Frame(Action input = null)
 		{
 			FrameCount++;
 			foreach (MonoBehaviour b in Live()) if (!b.started && Alive(b)) { b.started = true; Call(b, "Start", null, false); }
+			input?.Invoke();
 			foreach (MonoBehaviour b in Live()) if (b.started && Alive(b)) Call(b, "Update", null, false);
 			foreach (GameObject g in objects.ToArray())
 			{

@@ -19,11 +19,14 @@ namespace UnityEngine
 	{
 		/// <summary>Seconds, from a WAV header; 0 for other formats.</summary>
 		public float length { get; internal set; }
+		/// <summary>For a WAV or an empty file.</summary>
+		internal bool lengthKnown;
 
 		internal static AudioClip FromFile(string path)
 		{
 			var clip = new AudioClip { name = Path.GetFileNameWithoutExtension(path) };
 			byte[] data = File.ReadAllBytes(path);
+			clip.lengthKnown = data.Length == 0;
 			if (data.Length >= 44 && System.Text.Encoding.ASCII.GetString(data, 8, 4) == "WAVE")
 			{
 				int byteRate = BitConverter.ToInt32(data, 28);
@@ -32,6 +35,7 @@ namespace UnityEngine
 					if (System.Text.Encoding.ASCII.GetString(data, at, 4) == "data" && byteRate > 0)
 					{
 						clip.length = (float)BitConverter.ToInt32(data, at + 4) / byteRate;
+						clip.lengthKnown = true;
 						break;
 					}
 				}
@@ -112,7 +116,7 @@ namespace UnityEngine
 
 		public bool isPlaying
 		{
-			get { return playing && clip != null && (loop || clip.length <= 0 || Time.time - startTime < clip.length); }
+			get { return playing && clip != null && (loop || !clip.lengthKnown || Time.time - startTime < clip.length); }
 		}
 
 		public float time
