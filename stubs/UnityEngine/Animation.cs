@@ -123,15 +123,9 @@ namespace UnityEngine
 			get
 			{
 				if (states == null) states = new Dictionary<string, AnimationState>();
-				if (!states.ContainsKey(name) && clip != null && clip.name == name) AddClip(clip, name);
+				if (!states.ContainsKey(name) && clip != null && clip.name == name) states[name] = new AnimationState { clip = clip };
 				return states.TryGetValue(name, out AnimationState state) ? state : null;
 			}
-		}
-
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			if (states == null) states = new Dictionary<string, AnimationState>();
-			states[newName] = new AnimationState { clip = clip };
 		}
 
 		public bool isPlaying

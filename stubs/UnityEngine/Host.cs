@@ -89,7 +89,7 @@ namespace UnityEngine
 			var live = new List<MonoBehaviour>();
 			foreach (GameObject g in objects.ToArray())
 			{
-				if (g.activeInHierarchy) foreach (Component c in g.components) if (c is MonoBehaviour b && b.enabled) live.Add(b);
+				foreach (Component c in g.components) if (c is MonoBehaviour b) live.Add(b);
 			}
 			return live;
 		}

@@ -71,7 +71,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static void UnloadAsset(Object asset) { }
 		public static void UnloadUnusedAssets() { }
 	}
 
@@ -79,7 +78,7 @@ namespace UnityEngine
 	public class WWW
 	{
 		readonly string file;
-		public string error { get; }
+		readonly string error;
 
 		public WWW(string url)
 		{
