@@ -94,8 +94,13 @@ public class AudioController : MonoBehaviour {
                 File = GetStreamingFilePath(File);
                 WWW AudioReader = new WWW(File);
                 yield return AudioReader;
-                // Not 3D, and streamed rather than fully decoded first.
-                this.MusicBox.clip = AudioReader.GetAudioClip(false, true);
+                // Not 3D, and streamed rather than fully decoded first. A file that fails to load
+                // falls back to DefaultBackMusic too.
+                if (string.IsNullOrEmpty(AudioReader.error)) {
+                    this.MusicBox.clip = AudioReader.GetAudioClip(false, true);
+                } else {
+                    this.MusicBox.clip = this.DefaultBackMusic;
+                }
             } else {
                 this.MusicBox.clip = this.DefaultBackMusic;
             }

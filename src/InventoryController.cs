@@ -70,7 +70,7 @@ public class InventoryController : MonoBehaviour
 
     /// <summary>
     /// Fills the first empty slot; a new slot is created only when none was free or fewer than five
-    /// exist.
+    /// exist, and one made only to reach five stays empty.
     /// </summary>
     public void AddItem(string ItemName)
     {
@@ -95,7 +95,7 @@ public class InventoryController : MonoBehaviour
 			// the others.
 			go.transform.localScale = Vector3.one;
 			InventoryItem ii = go.GetComponent<InventoryItem>();
-			ii.ItemName = ItemName;
+			ii.ItemName = bAdded ? string.Empty : ItemName;
 			Grid.Reposition();
 			if(dragPanel!=null)
 				dragPanel.ResetPosition();
@@ -126,7 +126,7 @@ public class InventoryController : MonoBehaviour
         // waiting.
         yield return new WaitForFixedUpdate();
 
-        if (Grid.transform.childCount < 5)
+        while (Grid.transform.childCount < 5)
         {
             AddItem(string.Empty);
         }

@@ -73,7 +73,9 @@ public class ViewController : MonoBehaviour {
 	}
 
 	public void RemovePreviousItems() {
-		foreach (Transform child in Items) {
+		// Backwards, so an immediate destroy does not shift the children still to visit.
+		for (int i = Items.childCount - 1; i >= 0; i--) {
+			Transform child = Items.GetChild(i);
 			if (isEditor) {
 				GameObject.DestroyImmediate(child.gameObject);
 			} else {

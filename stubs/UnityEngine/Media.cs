@@ -78,7 +78,7 @@ namespace UnityEngine
 	public class WWW
 	{
 		readonly string file;
-		readonly string error;
+		public readonly string error;
 
 		public WWW(string url)
 		{

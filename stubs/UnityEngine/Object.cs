@@ -277,6 +277,9 @@ namespace UnityEngine
 
 		public int childCount { get { return children.Count; } }
 
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+		public Transform GetChild(int index) { return children[index]; }
+
+		/// <summary>By index, as the engine's: a child removed on the way shifts the ones after it.</summary>
+		public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
 	}
 }

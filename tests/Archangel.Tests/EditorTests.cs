@@ -232,6 +232,18 @@ namespace Archangel.Tests
         }
 
         [Fact]
+        public void EditorViewRemovesAllItsItemsAtOnce()
+        {
+            Fresh();
+            var view = new GameObject("View").AddComponent<ViewController>();
+            view.isEditor = true;
+            view.Items = new GameObject("Items").transform;
+            for (int i = 0; i < 3; i++) new GameObject("Item").transform.parent = view.Items;
+            view.RemovePreviousItems();
+            Assert.Equal(0, view.Items.childCount);
+        }
+
+        [Fact]
         public void AttachedAudioStartsOnceAndSyncsToItsFrame()
         {
             Fresh();

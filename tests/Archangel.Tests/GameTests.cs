@@ -1,6 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
 using Archangel.BooleanEquation;
+using Archangel.GameItems;
 using Archangel.Managers;
 using Archangel.Serialization;
 using UnityEngine;
@@ -10,11 +12,13 @@ namespace Archangel.Tests
 {
     public class GameTests
     {
-        static string NewGame(OnePF.Purchase owed = null)
+        static string NewGame(OnePF.Purchase owed = null, Action change = null)
         {
-            Play.Start(owed);
+            Play.Start(owed, null, change);
             return Play.Run("wait 2.5", "click NewGame", "wait 1.5");
         }
+
+        static string[] Slots() { return Play.Find("Grid").GetComponentsInChildren<InventoryItem>().Select(i => i.ItemName).ToArray(); }
 
         static string Room() { return Play.Find("Background").GetComponent<UITexture>().mainTexture.name; }
 
@@ -54,6 +58,14 @@ namespace Archangel.Tests
             Assert.Contains("texture Box_Open", Play.Line("Box"));
             Assert.Contains("texture Lamp_On", Play.Line("_SharedItem_Lamp"));
             Assert.Contains("sprite Key", Play.Line("Item_000"));
+
+            NewGame(change: () => {
+                StateConfiguration defaults = GameSerializer.LoadStateConfiguration("_Default_States_");
+                defaults.Inventory.Add(new StateKeyValuePair("Coin", "1"));
+                GameSerializer.SaveStateConfiguration(defaults, "_Default_States_");
+            });
+            Play.Run("click _SharedItem_Lamp", "click Box", "key Escape", "wait 1", "click Continue", "wait 1.5", "click Inventory");
+            Assert.Equal(new[] { "Coin", "Key", "", "", "" }, Slots());
         }
 
         [Fact]
@@ -72,6 +84,8 @@ namespace Archangel.Tests
             Assert.Contains("InventoryItem:Key:Added:Deck_1:Start_Room:Lit", box);
             Assert.Contains("CustomAction:Box:Opened:Deck_1:Start_Room:Lit", box);
             Assert.Contains("[URL] https://www.example.com/painting", box);
+            Play.Run("click _SharedItem_Lamp");
+            Assert.Equal("Start_Room_Lit", Room());
             Assert.Equal("Open", Saved("Deck_1.Start_Room.Box"));
             Assert.Equal("Key", GameSerializer.LoadStateConfiguration("_save_").Inventory.Single().Key);
         }
@@ -85,6 +99,17 @@ namespace Archangel.Tests
 
             Play.Run("click _SharedItem_Stairs");
             Assert.Equal("Hall", Room());
+
+            NewGame(change: () => {
+                DeckConfiguration deck = GameSerializer.LoadDeckConfiguration(1);
+                deck.Places.Find(p => p.StateKey == "Hall").Views[0].ActiveItems.Find(i => i.Key == "Archway").States[0].Triggers[0].Actions[0].Value2 = "Deck_9";
+                GameSerializer.SaveDeckConfiguration(deck, Path.Combine(Application.dataPath, "Deck_1.xml"), "Deck_1");
+            });
+            Play.Run("click _BackMovementDoor_", "click Back");
+            Assert.Contains("Deck key '9' does not exist", Play.Run("click Archway"));
+            Assert.Contains("[Sound] Creak", Play.Run("click Bell", "wait 0.1"));
+            Play.Run("click Home");
+            Assert.Equal("Start_Room", Room());
         }
 
         [Fact]
@@ -131,10 +156,11 @@ namespace Archangel.Tests
             Assert.Contains("sprite _empty_", Play.Line("Item_004"));
 
             Assert.Equal("", Play.Run("click Item_001"));
-            Play.Run("click Item_000", "wait 0.2");
+            Play.Run("click Item_000");
+            Host.Frame(() => GameManager.Instance.StateMng.Inventory.Add("Rope"));
+            Play.Run("wait 0.2");
             Assert.Contains("texture Table_Key", Play.Line("Table"));
-            string[] slots = Play.Find("Grid").GetComponentsInChildren<InventoryItem>().Select(i => i.ItemName).ToArray();
-            Assert.Equal(new[] { "", "", "", "", "" }, slots);
+            Assert.Equal(new[] { "Rope", "", "", "", "" }, Slots());
 
             Play.Run("click Inventory");
             Assert.Null(Play.Find("Slots"));
@@ -176,6 +202,11 @@ namespace Archangel.Tests
             Assert.StartsWith("Tune", music().clip.name);
             Play.Run("click _SharedItem_Stairs", "wait 0.2", "click Switch", "wait 0.1");
             Assert.False(music().isPlaying);
+
+            NewGame(change: () => Array.ForEach(new[] { "Tune1", "Tune2" }, t => File.Delete(Path.Combine(Application.dataPath, "StreamingAssets/Music", t + ".wav"))));
+            Play.Run("click _BackMovementDoor_", "click Back", "click Gramophone", "wait 0.2");
+            Assert.Equal("DefaultMusic", music().clip?.name);
+            Assert.True(music().isPlaying);
         }
 
         [Fact]
@@ -248,6 +279,7 @@ namespace Archangel.Tests
 
             Assert.True(new EquationItem().GetResults(states));
             Assert.False(new EquationItem { Invert = true }.GetResults(states));
+            Assert.False(new EquationItem { Invert = true }.CopyEquation().GetResults(states));
             Assert.True(new AndOperator().GetResults(states));
             Assert.False(new OrOperator().GetResults(states));
             Assert.True(new AndOperator { Operands = { open, key } }.GetResults(states));

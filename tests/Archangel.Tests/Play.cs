@@ -15,7 +15,8 @@ namespace Archangel.Tests
     {
         public static string SaveDir;
 
-        public static string Start(OnePF.Purchase owed = null, string saveDir = null)
+        /// <summary>With a change, the game starts on a copy of Assets that the change has edited.</summary>
+        public static string Start(OnePF.Purchase owed = null, string saveDir = null, Action change = null)
         {
             MenuGameControl.ShowMenuDirectly = false;
             MenuGameControl.ReturnToMenuAfterPurchase = false;
@@ -26,8 +27,21 @@ namespace Archangel.Tests
             OnePF.OpenIAB.Owed = owed;
             string dir = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(dir, "Assets", "Resources"))) dir = Path.GetDirectoryName(dir);
+            string assets = Path.Combine(dir, "Assets");
+            if (change != null)
+            {
+                string copy = Directory.CreateTempSubdirectory().FullName;
+                foreach (string file in Directory.GetFiles(assets, "*", SearchOption.AllDirectories))
+                {
+                    string to = Path.Combine(copy, Path.GetRelativePath(assets, file));
+                    Directory.CreateDirectory(Path.GetDirectoryName(to));
+                    File.Copy(file, to);
+                }
+                Application.dataPath = assets = copy;
+                change();
+            }
             SaveDir = saveDir ?? Directory.CreateTempSubdirectory().FullName;
-            return Capture(() => Player.Start(Path.Combine(dir, "Assets"), SaveDir));
+            return Capture(() => Player.Start(assets, SaveDir));
         }
 
         /// <summary>What the commands printed.</summary>

@@ -40,11 +40,12 @@ namespace Archangel.BooleanEquation
 			return EquationTypes.item;
 		}
 		/// <summary>
-		/// Only Item is copied; Invert is not carried over to the new node.
+		/// Copies Invert and a deep copy of Item.
 		/// </summary>
 		public virtual EquationItem CopyEquation()
 		{
 			EquationItem equationItem = new EquationItem();
+			equationItem.Invert = this.Invert;
 			if (this.Item != null)
 			{
 				equationItem.Item = this.Item.CopyEquation();

@@ -60,9 +60,10 @@ namespace Archangel.Managers
 		}
 		
 		protected bool LoadDeck (int nDeck) {
-			DeckCfg = GameSerializer.LoadDeckConfiguration (nDeck);
-			this.nDeck = nDeck;
-			if(DeckCfg != null) {
+			DeckConfiguration NewDeckCfg = GameSerializer.LoadDeckConfiguration (nDeck);
+			if(NewDeckCfg != null) {
+				DeckCfg = NewDeckCfg;
+				this.nDeck = nDeck;
 				DefaultStates = new StateManager();
 				DefaultStates.LoadStates(DeckCfg.DefaultStates);
 				ShowHomeButton(DeckCfg.HomePlace);
@@ -294,6 +295,9 @@ namespace Archangel.Managers
 			// break applies even when its equation is false, so later triggers on that item are
 			// not tried.
 			foreach (KeyValuePair<string, ItemStateInfo> room_item in RoomItems) {
+				if(room_item.Value.Triggers == null) {
+					continue;
+				}
 				foreach (TriggerInfo Tinfo in room_item.Value.Triggers) {
 					if(Tinfo.Type == "Use" && Tinfo.ItemNames.Contains(ItemName)) {
 						bool bCheckResults = true;
@@ -407,6 +411,8 @@ namespace Archangel.Managers
 						break;
 					case "NavigateBrowser":
 						Application.OpenURL(ActionItem.Value);
+						tmpActionList.RemoveAt(0);
+						ExecuteNextAction();
 						break;
 					case "LoadLevel":
 						GameManager.Instance.StopGame();
@@ -573,10 +579,8 @@ namespace Archangel.Managers
 			PlaceInfo CurrentRoom = DeckCfg.Places.Find(pl => pl.StateKey == PlaceKey);
 			// Assumes the current place and view exist in the deck; otherwise this throws.
 			ViewStateInfo CurrentState = CurrentRoom.Views.Find(v => v.Key == ViewStateKey);
-			ActiveItemInfo ItemToCheck = CurrentState.ActiveItems.Find(ai => ai.Key.Contains("_BackMovementDoor_"));
-			if(ItemToCheck != null) {
-				ListOfDoors.Add(ItemToCheck);
-			}
+			ActiveItemInfo ItemToCheck = null;
+			ListOfDoors.AddRange(CurrentState.ActiveItems.FindAll(ai => ai.Key.Contains("_BackMovementDoor_")));
 			//Shared Items
 			if(CurrentState.SharedActiveItems != null) {
 				List<SharedActiveItemInfo> FoundSharedItems = CurrentState.SharedActiveItems.FindAll(sai => sai.SharedKey.Contains("_BackMovementDoor_"));

@@ -321,7 +321,7 @@ namespace Archangel.Managers
                 return InventoryItems.Remove(InvItem);
             }
 
-            return true;
+            return false;
         }
 
     }

@@ -41,6 +41,10 @@ namespace Archangel.Managers
 
 		public void ClearInventory()
 		{
+			foreach(T item in Inventory)
+			{
+				InvController.RemoveItem(item.ToString());
+			}
 			Inventory = new List<T>();
 		}
 

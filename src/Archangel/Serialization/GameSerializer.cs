@@ -94,6 +94,7 @@ namespace Archangel.Serialization
             // "DeckConfigs/DeckStructs/Deck_3", which is the Deck_3.txt written by
             // SaveDeckConfiguration.
             UnityEngine.TextAsset mytxtAsset = UnityEngine.Resources.Load(DeckCfgXml) as UnityEngine.TextAsset;
+            if (mytxtAsset == null) return null;
 
             //Decrypt it while Chaining the Decryptors..
             StringBuilder sb0 = new StringBuilder();
