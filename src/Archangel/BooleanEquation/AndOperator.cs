@@ -7,21 +7,20 @@ namespace Archangel.BooleanEquation
 	public class AndOperator : AbEquationOperator
 	{
 		/// <summary>
-		/// AND over all operands; an empty list yields true before any inversion. Every operand is
-		/// evaluated, with no early exit.
+		/// AND over all operands; an empty list yields true before any inversion.
 		/// </summary>
 		public override bool GetResults(StateManager States)
 		{
-			bool flag = true;
+			bool result = true;
 			foreach (EquationItem current in this.Operands)
 			{
-				flag = (flag && current.GetResults(States));
+				result = result && current.GetResults(States);
 			}
 			if (this.Invert)
 			{
-				return !flag;
+				return !result;
 			}
-			return flag;
+			return result;
 		}
 		public override EquationTypes GetEquationType()
 		{

@@ -24,16 +24,16 @@ namespace Archangel.BooleanEquation
 		/// </summary>
 		public virtual bool GetResults(StateManager States)
 		{
-			bool flag = true;
+			bool result = true;
 			if (this.Item != null)
 			{
-				flag = this.Item.GetResults(States);
+				result = this.Item.GetResults(States);
 			}
 			if (this.Invert)
 			{
-				return !flag;
+				return !result;
 			}
-			return flag;
+			return result;
 		}
 		public virtual EquationTypes GetEquationType()
 		{

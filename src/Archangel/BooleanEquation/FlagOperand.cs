@@ -11,12 +11,12 @@ namespace Archangel.BooleanEquation
 		/// </summary>
 		public override bool GetResults(StateManager States)
 		{
-			bool flag = States.GetState(this.Flag) == this.Value;
+			bool result = States.GetState(this.Flag) == this.Value;
 			if (this.Invert)
 			{
-				return !flag;
+				return !result;
 			}
-			return flag;
+			return result;
 		}
 		public override EquationTypes GetEquationType()
 		{

@@ -10,12 +10,12 @@ namespace Archangel.BooleanEquation
 		/// </summary>
 		public override bool GetResults(StateManager States)
 		{
-			bool flag = States.Inventory.Exists(this.Value);
+			bool result = States.Inventory.Exists(this.Value);
 			if (this.Invert)
 			{
-				return !flag;
+				return !result;
 			}
-			return flag;
+			return result;
 		}
 		public override EquationTypes GetEquationType()
 		{

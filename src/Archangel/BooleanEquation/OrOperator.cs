@@ -7,21 +7,20 @@ namespace Archangel.BooleanEquation
 	public class OrOperator : AbEquationOperator
 	{
 		/// <summary>
-		/// OR over all operands; an empty list yields false before any inversion. All operands are
-		/// evaluated.
+		/// OR over all operands; an empty list yields false before any inversion.
 		/// </summary>
 		public override bool GetResults(StateManager States)
 		{
-			bool flag = false;
+			bool result = false;
 			foreach (EquationItem current in this.Operands)
 			{
-				flag = (flag || current.GetResults(States));
+				result = result || current.GetResults(States);
 			}
 			if (this.Invert)
 			{
-				return !flag;
+				return !result;
 			}
-			return flag;
+			return result;
 		}
 		public override EquationTypes GetEquationType()
 		{
