@@ -39,49 +39,36 @@ namespace Archangel.Managers
 		/// <summary>
 		/// The action is written by name, e.g. "InventoryItem:Key:Added:Deck:Place:View".
 		/// </summary>
-		public static void InventoryItem(string ItemName, AnalyticsManager.InventoryItemAction ItemAction, string DeckName, string PlaceName, string ViewName)
+		public static void InventoryItem(string ItemName, InventoryItemAction ItemAction, string DeckName, string PlaceName, string ViewName)
 		{
-			API.Design.NewEvent(string.Format("InventoryItem:{0}:{1}:{2}:{3}:{4}", new object[]
-			{
-				ItemName,
-				Enum.GetName(typeof(AnalyticsManager.InventoryItemAction), ItemAction),
-				DeckName,
-				PlaceName,
-				ViewName
-			}));
+			API.Design.NewEvent(string.Format("InventoryItem:{0}:{1}:{2}:{3}:{4}", ItemName, Enum.GetName(typeof(InventoryItemAction), ItemAction), DeckName, PlaceName, ViewName));
 		}
 		public static void CustomAction(string ActionName, string DeckName, string PlaceName, string ViewName)
 		{
-			API.Design.NewEvent(string.Format("CustomAction:{0}:{1}:{2}:{3}", new object[]
-			{
-				ActionName,
-				DeckName,
-				PlaceName,
-				ViewName
-			}));
+			API.Design.NewEvent(string.Format("CustomAction:{0}:{1}:{2}:{3}", ActionName, DeckName, PlaceName, ViewName));
 		}
 		/// <summary>
 		/// Records "Init" or "Purchase"; ID is a float and is formatted with the current culture.
 		/// </summary>
 		public static void RecordMID(bool bInit, float ID)
 		{
-			string empty = string.Empty;
+			string Source = string.Empty;
 			if (bInit)
 			{
-				empty = "Init";
+				Source = "Init";
 			}
 			else
 			{
-				empty = "Purchase";
+				Source = "Purchase";
 			}
-			API.Design.NewEvent(string.Format("MerchID:{0}:{1}", empty, ID));
+			API.Design.NewEvent(string.Format("MerchID:{0}:{1}", Source, ID));
 		}
 		/// <summary>
 		/// The id is built from the enum name, e.g. "Purchase:Completed".
 		/// </summary>
-		public static void Purchase(AnalyticsManager.PurchaseAction CurrentAction, string Currency, int Amount)
+		public static void Purchase(PurchaseAction CurrentAction, string Currency, int Amount)
 		{
-			API.Business.NewEvent(string.Format("Purchase:{0}", Enum.GetName(typeof(AnalyticsManager.PurchaseAction), CurrentAction)), Currency, Amount);
+			API.Business.NewEvent(string.Format("Purchase:{0}", Enum.GetName(typeof(PurchaseAction), CurrentAction)), Currency, Amount);
 		}
 	}
 }
