@@ -24,7 +24,7 @@ public class ShowPopUpMessage : MonoBehaviour {
 		// The screen-sized collider sits over the scene to catch clicks while the box is open.
 		BoxCollider collider = go.AddComponent<BoxCollider>();
 		collider.size = 
-			new Vector3((float)Screen.width,(float)Screen.height,1f);
+			new Vector3(Screen.width,Screen.height,1f);
 		ShowPopUpMessage cwin = go.AddComponent<ShowPopUpMessage>();
 		cwin.GetNewWindow(Title,Text);
 	}
@@ -48,11 +48,11 @@ public class ShowPopUpMessage : MonoBehaviour {
 	void ShowWindow( int ID  )
 	{
 		int offset = 30;
-		int buttontalhe = 50;
+		int buttonHeight = 50;
 		GUILayout.Label(Text2Show);
 		
 		// Places OK 30 px from the bottom and sides: with 350x250 it is at (30,170), 290x50.
-		if( GUI.Button( new Rect (offset,height-offset-buttontalhe,width-2*offset,buttontalhe), "OK" ))
+		if( GUI.Button( new Rect (offset,height-offset-buttonHeight,width-2*offset,buttonHeight), "OK" ))
 		{
 			Destroy(gameObject);
 		}
