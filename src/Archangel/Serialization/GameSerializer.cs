@@ -97,11 +97,11 @@ namespace Archangel.Serialization
             if (mytxtAsset == null) return null;
 
             //Decrypt it while Chaining the Decryptors..
-            StringBuilder sb0 = new StringBuilder();
-            sb0.AppendFormat(new DFormatProvider(), "{0}", mytxtAsset);
+            StringBuilder sb = new StringBuilder();
+            sb.AppendFormat(new DFormatProvider(), "{0}", mytxtAsset);
 
-            string EncryptedString = sb0.ToString();
-            return LoadDeckConfiguration(EncryptedString);
+            string DecryptedString = sb.ToString();
+            return LoadDeckConfiguration(DecryptedString);
         }
 
 
@@ -253,16 +253,16 @@ namespace Archangel.Serialization
                     {
                         // With InResources set but LoadEncrypted clear, File2Load is opened as a
                         // file path on disk, not through Resources.Load.
-                        StreamReader FileInfo = new StreamReader(File2Load, true);
-                        txtfile = FileInfo.ReadToEnd();
-                        FileInfo.Close();
+                        StreamReader FileReader = new StreamReader(File2Load, true);
+                        txtfile = FileReader.ReadToEnd();
+                        FileReader.Close();
                     }
                 }
                 else if (File.Exists(File2Load))
                 {
-                    StreamReader FileInfo = new StreamReader(File2Load, true);
-                    txtfile = FileInfo.ReadToEnd();
-                    FileInfo.Close();
+                    StreamReader FileReader = new StreamReader(File2Load, true);
+                    txtfile = FileReader.ReadToEnd();
+                    FileReader.Close();
 
                     if (LoadEncrypted)
                     {
@@ -292,7 +292,7 @@ namespace Archangel.Serialization
         }
 
 
-        public static void SaveStateConfiguration(StateConfiguration DeckInfo, string StateConfigFile)
+        public static void SaveStateConfiguration(StateConfiguration StateInfo, string StateConfigFile)
         {
             string FolderPath = string.Format("{0}/Configurations/", UnityEngine.Application.persistentDataPath);
 
@@ -304,15 +304,15 @@ namespace Archangel.Serialization
             {
                 // Save this into the Deck Editor Folder 
                 FolderPath = string.Format("{0}/DeckEditorConfigurations/", UnityEngine.Application.dataPath);
-                SaveStateConfiguration(DeckInfo, StateConfigFile, FolderPath, false);
+                SaveStateConfiguration(StateInfo, StateConfigFile, FolderPath, false);
 
                 // Save this file to Resources, so its encrypted, and find replace it with the Game
                 FolderPath = string.Format("{0}/Resources/DeckConfigs/", UnityEngine.Application.dataPath);
-                SaveStateConfiguration(DeckInfo, StateConfigFile, FolderPath, true);
+                SaveStateConfiguration(StateInfo, StateConfigFile, FolderPath, true);
             }
             else
             {
-                SaveStateConfiguration(DeckInfo, StateConfigFile, FolderPath, true);
+                SaveStateConfiguration(StateInfo, StateConfigFile, FolderPath, true);
             }
         }
 
@@ -321,11 +321,11 @@ namespace Archangel.Serialization
         /// SaveEncrypted writes a scrambled {name}.txt; otherwise a plain {name}.xml goes into the
         /// same folder. The folder is created if it is missing.
         /// </summary>
-        protected static void SaveStateConfiguration(StateConfiguration DeckInfo, string StateConfigFile, string FolderPath, bool SaveEncrypted)
+        protected static void SaveStateConfiguration(StateConfiguration StateInfo, string StateConfigFile, string FolderPath, bool SaveEncrypted)
         {
             // Create and Save the container object
             StateConfigurationContainer scc = new StateConfigurationContainer();
-            scc.StateInfo = DeckInfo;
+            scc.StateInfo = StateInfo;
 
             if (!Directory.Exists(FolderPath)) Directory.CreateDirectory(FolderPath);
 
@@ -442,11 +442,11 @@ namespace Archangel.Serialization
             UnityEngine.TextAsset resource = UnityEngine.Resources.Load(cfgXml) as UnityEngine.TextAsset;
 
             //Decrypt it while Chaining the Decryptors..
-            StringBuilder sb0 = new StringBuilder();
-            sb0.AppendFormat(new DFormatProvider(), "{0}", resource);
+            StringBuilder sb = new StringBuilder();
+            sb.AppendFormat(new DFormatProvider(), "{0}", resource);
 
-            string EncryptedString = sb0.ToString();
-            return LoadAudioConfiguration(EncryptedString);
+            string DecryptedString = sb.ToString();
+            return LoadAudioConfiguration(DecryptedString);
         }
 
 
