@@ -114,7 +114,7 @@ public class AudioController : MonoBehaviour {
             File = GetStreamingFilePath(File);
             WWW AudioReader = new WWW(File);
             yield return AudioReader;
-            this.EfxBox.PlayOneShot((AudioReader.GetAudioClip(false, true)));
+            this.EfxBox.PlayOneShot(AudioReader.GetAudioClip(false, true));
         }
     }
 

@@ -7,6 +7,6 @@ public class OppositeButtonBehavior : MonoBehaviour {
     /// </summary>
     void ButtonClicked()
     {
-        Archangel.Managers.GameManager.Instance.DeckMng.OppositeButtonclicked();
+        Archangel.Managers.GameManager.Instance.DeckMng.OppositeButtonClicked();
     }
 }

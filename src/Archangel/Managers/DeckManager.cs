@@ -273,7 +273,7 @@ namespace Archangel.Managers
 			}
 		}
 		
-		public void OppositeButtonclicked () {
+		public void OppositeButtonClicked () {
 			AudController.PlayEfx(AudioController.Effects.ButtonClick);
 			if(tmpActionList.Count == 0 && !CheckButtonTrigger(InterfaceButtons.TurnButton) && !string.IsNullOrEmpty(OppositePlace)) {
 				MoveOppositeRoom();
@@ -347,7 +347,7 @@ namespace Archangel.Managers
 			//Order Actions
 			Actions.Sort(delegate(ActionInfo a, ActionInfo b) {return a.Order.CompareTo(b.Order);});
 			//Execute Actions
-			bool bActionsExecuted = tmpActionList.Count > 0 ? true : false;
+			bool bActionsExecuted = tmpActionList.Count > 0;
 			tmpActionList.AddRange(Actions);
 			if(!bActionsExecuted) {
 				ExecuteNextAction();
@@ -598,7 +598,7 @@ namespace Archangel.Managers
 				bool bOpenToExit = true;
 				foreach(ActiveItemInfo AII in ListOfDoors) {
 					string ItemState = GameManager.Instance.StateMng.GetState(AII.Flag);
-					if(ItemState != ("DoorOpen")) {
+					if(ItemState != "DoorOpen") {
 						bOpenToExit = false;
 					}
 				}
